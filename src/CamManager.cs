@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class CamManager : MonoBehaviour {
+
+	public float camHeightDump;
+}

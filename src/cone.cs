@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class cone : MonoBehaviour {
+
+	public bool set;
+}
