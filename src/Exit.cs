@@ -200,7 +200,8 @@ public class Exit : MonoBehaviour {
 				if(speed <= 1){
 					car.canControl = false;
 					camView.camHeightDump = 3;
-						if(counter.givenTime >= 1){
+						if(counter.givenTime >= 1 && counter.yes){
+							counter.yes = false;
 							StartCoroutine(Next());
 						}
 				}
@@ -218,11 +219,10 @@ public class Exit : MonoBehaviour {
 	IEnumerator Next()
 	{
 			yield return new WaitForSeconds(5.0f);
-			counter.yes = false;
 			counter.LevelFail.text = "Level Cleared";
 		ShowAd();
 
-		// Stars depend on the time left after the five-second wait. 20 or more gives three, 10 up
+		// Stars depend on the time left when the car stopped. 20 or more gives three, 10 up
 		// to 20 gives two, 5 to 10 gives one, and below 5 gives none.
 		if(counter.givenTime >= 20.0f){
 		counter.s1.enabled = true;

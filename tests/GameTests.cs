@@ -123,7 +123,7 @@ public class GameTests {
 		Counter counter = Find<Counter> ();
 		Assert.Equal ("Level Cleared", counter.LevelFail.text);
 		Assert.True (counter.s3.enabled);
-		Assert.True (Find<AndroidAdMobBannerInterstitial> ().bannersAsked > 0);
+		Assert.Equal (1, Find<AndroidAdMobBannerInterstitial> ().bannersAsked);
 		Run ("wait 5");
 		Assert.Equal (1, PlayerPrefs.GetInt ("Level1_completed"));
 		Assert.Equal ("LevelScene", Application.loadedLevelName);
@@ -139,7 +139,6 @@ public class GameTests {
 	public void StarsFollowTheTimeLeft (float timeLeft, int stars) {
 		Run ("load Level1", "wait 0.1");
 		Counter counter = Find<Counter> ();
-		counter.yes = false;
 		counter.givenTime = timeLeft;
 		Run (Aligned);
 		Run ("wait 5.1");
