@@ -29,7 +29,7 @@ public class CarSelect : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 
-		if (CFInput.GetKeyDown (KeyCode.LeftArrow) || CFInput.GetKeyDown (KeyCode.LeftArrow)) {
+		if (CFInput.GetKeyDown (KeyCode.LeftArrow)) {
 
 			// Clears every "Dump"-tagged object before spawning the next car.
 			foreach (GameObject dummy in GameObject.FindGameObjectsWithTag("Dump")) {
@@ -52,7 +52,7 @@ public class CarSelect : MonoBehaviour {
 			// Saved at once so CarSelected in the next scene spawns this car.
 			PlayerPrefs.SetInt("Cars",carNum);
 
-		} else if (CFInput.GetKeyDown (KeyCode.RightArrow) || CFInput.GetKeyDown (KeyCode.RightArrow)) {
+		} else if (CFInput.GetKeyDown (KeyCode.RightArrow)) {
 
 			foreach (GameObject dummy in GameObject.FindGameObjectsWithTag("Dump")) {
 				Destroy(dummy);

@@ -34,7 +34,7 @@ public class Exit : MonoBehaviour {
 	/// <summary>
 	/// One ad object is created for each scene and destroyed with this car.
 	/// </summary>
-	void Awake(){ad = Instantiate(adMob.gameObject) as GameObject;}
+	void Awake(){ad = Instantiate(adMob) as GameObject;}
 	void OnDestroy(){Destroy(ad);}
 	public void ShowAd(){
 		if(ad){
@@ -93,7 +93,6 @@ public class Exit : MonoBehaviour {
 			AdMediator.showInterstitial();
 
 			car.canControl = false;
-			counter.givenTime = counter.givenTime;
 			// Freezes the countdown until the restart three seconds later.
 			counter.yes = false;
 			counter.LevelFail.text = " Car Crashed !!! ";
