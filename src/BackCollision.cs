@@ -13,28 +13,28 @@ public class BackCollision : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Back sensor: sets Exit.y while inside CarStopPt2 and Exit.y1 while inside CarStopPt1. Exit
+	/// Back sensor: keeps Exit.backInPt1 and Exit.backInPt2 true while inside that stop point. Exit
 	/// reads both every frame.
 	/// </summary>
 	public void OnTriggerEnter (Collider other){
 		
 		if(other.gameObject.tag =="CarStopPt2"){
-			ex.y = true;
+			ex.backInPt2 = true;
 		}
 		
 		if(other.gameObject.tag =="CarStopPt1"){
-			ex.y1 = true;
+			ex.backInPt1 = true;
 		}
 	}
 	
 	public void OnTriggerExit (Collider other){
 		
 		if(other.gameObject.tag =="CarStopPt2"){
-			ex.y = false;
+			ex.backInPt2 = false;
 		}
 		
 		if(other.gameObject.tag =="CarStopPt1"){
-			ex.y1 = false;
+			ex.backInPt1 = false;
 		}
 	}
 }

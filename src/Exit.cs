@@ -21,10 +21,10 @@ public class Exit : MonoBehaviour {
 	public bool triggered2 = false;
 	public float speed;
 	public bool corrected;
-	public bool x = false;
-	public bool y = false;
-	public bool x1 = false;
-	public bool y1 = false;
+	public bool frontInPt1 = false;
+	public bool backInPt2 = false;
+	public bool frontInPt2 = false;
+	public bool backInPt1 = false;
 	public bool yesDo = false;
 	GameObject block;
 	CarControllerV2 car;
@@ -147,11 +147,11 @@ public class Exit : MonoBehaviour {
 
 		// corrected needs the front sensor in CarStopPt1 and the back sensor in CarStopPt2,
 		// meaning the car faces the expected way.
-		if(x == true && y == true){
+		if(frontInPt1 == true && backInPt2 == true){
 			corrected = true;
 		}
 
-		if(x == false || y == false){
+		if(frontInPt1 == false || backInPt2 == false){
 			corrected = false;
 			parking.set = false;
 		}
@@ -171,7 +171,7 @@ public class Exit : MonoBehaviour {
 		// and the back in CarStopPt1 (reversed), and blue otherwise.
 		if(triggered1 == true && triggered2 == true){
 
-			if(x1 == true  && y1 ==true){
+			if(frontInPt2 == true  && backInPt1 ==true){
 				block.renderer.material.color = Color.red;
 				parking.set = false;
 				parking.set2 = true;

@@ -13,29 +13,29 @@ public class FrontCollision : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Front sensor: sets Exit.x while inside CarStopPt1 and Exit.x1 while inside CarStopPt2. Exit
+	/// Front sensor: keeps Exit.frontInPt1 and Exit.frontInPt2 true while inside that stop point. Exit
 	/// reads both every frame.
 	/// </summary>
 	public void OnTriggerEnter (Collider other){
 		
 		if(other.gameObject.tag =="CarStopPt1"){
-			ex.x = true;
+			ex.frontInPt1 = true;
 		}
 
 		if(other.gameObject.tag =="CarStopPt2"){
-			ex.x1 = true;
+			ex.frontInPt2 = true;
 		}
 	}
 	
 	public void OnTriggerExit (Collider other){
 		
 		if(other.gameObject.tag =="CarStopPt1"){
-			ex.x = false;
+			ex.frontInPt1 = false;
 		}
 		
 		
 		if(other.gameObject.tag =="CarStopPt2"){
-			ex.x1 = false;
+			ex.frontInPt2 = false;
 		}
 	}
 }
