@@ -8,7 +8,7 @@ public class Counter : MonoBehaviour {
 	public Text timeCount;
 	public Text LevelFail;
 	public Image s1,s2,s3;
-	public bool yes = true;
+	public bool running = true;
 	// Use this for initialization
 	void Start () {
 
@@ -25,16 +25,16 @@ public class Counter : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 
-		// A new coroutine starts every frame. Each one runs Exchange once, two seconds later, so
+		// A new coroutine starts every frame. Each one runs CountDown once, two seconds later, so
 		// the countdown starts after a two-second delay.
 		StartCoroutine(TimerStart());
 	
 	}
 
-	void Exchange()
+	void CountDown()
 	{
-		// Exit clears yes on a crash or a cleared level, which freezes the time left.
-		if(yes){
+		// Exit clears running on a crash or a cleared level, which freezes the time left.
+		if(running){
 			givenTime -= Time.deltaTime;
 		}
 		timeCount.text = "Timer:" + Mathf.Round (givenTime);
@@ -55,7 +55,7 @@ public class Counter : MonoBehaviour {
 	IEnumerator TimerStart(){
 
 		yield return new WaitForSeconds (2.0f);
-		Exchange ();
+		CountDown ();
 
 	}
 

@@ -25,7 +25,7 @@ public class Exit : MonoBehaviour {
 	public bool backInPt2 = false;
 	public bool frontInPt2 = false;
 	public bool backInPt1 = false;
-	public bool yesDo = false;
+	public bool reachedSpot = false;
 	GameObject block;
 	CarControllerV2 car;
 	public GameObject adMob;
@@ -57,8 +57,8 @@ public class Exit : MonoBehaviour {
 		GameObject timer = GameObject.FindGameObjectWithTag ("Timer");
 		counter = timer.GetComponent<Counter> ();
 
-		GameObject Camera = GameObject.FindGameObjectWithTag ("MainCamera");
-		camView = Camera.GetComponent <CamManager> ();
+		GameObject mainCamera = GameObject.FindGameObjectWithTag ("MainCamera");
+		camView = mainCamera.GetComponent <CamManager> ();
 
 		block = GameObject.FindGameObjectWithTag ("ParkSpot");
 		car = GetComponent <CarControllerV2> ();
@@ -94,7 +94,7 @@ public class Exit : MonoBehaviour {
 
 			car.canControl = false;
 			// Freezes the countdown until the restart three seconds later.
-			counter.yes = false;
+			counter.running = false;
 			counter.LevelFail.text = " Car Crashed !!! ";
 			StartCoroutine(CrashedExitMe());
 		}
@@ -189,7 +189,7 @@ public class Exit : MonoBehaviour {
 		if(triggered1 == true && triggered2 == true && corrected == true)
 		{
 				
-				yesDo = true;
+				reachedSpot = true;
 				parking.set = false;
 				parking.set2 = false;
 				parking.wait = true;
@@ -199,8 +199,8 @@ public class Exit : MonoBehaviour {
 				if(speed <= 1){
 					car.canControl = false;
 					camView.camHeightDump = 3;
-						if(counter.givenTime >= 1 && counter.yes){
-							counter.yes = false;
+						if(counter.givenTime >= 1 && counter.running){
+							counter.running = false;
 							StartCoroutine(Next());
 						}
 				}

@@ -175,7 +175,7 @@ public class GameTests {
 		Counter counter = Find<Counter> ();
 		Assert.Equal (1, AdMediator.interstitialsAsked);
 		Assert.False (Find<CarControllerV2> ().canControl);
-		Assert.False (counter.yes);
+		Assert.False (counter.running);
 		Assert.Equal (" Car Crashed !!! ", counter.LevelFail.text);
 		Run ("wait 3.1");
 		Assert.NotSame (counter, Find<Counter> ());
